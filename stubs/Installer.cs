@@ -1,0 +1,18 @@
+// Stand-in for the component installers (Common.dll, VfpDitron.dll, SpecificDrivers.dll) that the launcher loads.
+using System;
+using System.IO;
+namespace GARDAREN
+{
+	public class Installer
+	{
+		public int Run(bool install, string path, string[] args)
+		{
+			string name = GetType().Assembly.GetName().Name;
+			string file = Path.Combine(path, name + ".installed");
+			if (install) File.WriteAllText(file, string.Join(" ", args));
+			else File.Delete(file);
+			Console.WriteLine("{0}: {1} {2}", name, install ? "install" : "uninstall", string.Join(" ", args));
+			return 0;
+		}
+	}
+}
