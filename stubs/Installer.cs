@@ -8,10 +8,11 @@ namespace GARDAREN
 		public int Run(bool install, string path, string[] args)
 		{
 			string name = GetType().Assembly.GetName().Name;
+			string joined = string.Join(" ", args);
 			string file = Path.Combine(path, name + ".installed");
-			if (install) File.WriteAllText(file, string.Join(" ", args));
+			if (install) File.WriteAllText(file, joined);
 			else File.Delete(file);
-			Console.WriteLine("{0}: {1} {2}", name, install ? "install" : "uninstall", string.Join(" ", args));
+			Console.WriteLine("{0}: {1} {2}", name, install ? "install" : "uninstall", joined);
 			return 0;
 		}
 	}
