@@ -47,9 +47,9 @@ namespace GARDAREN
 			return ret;
 		}
 
-		private static int Run(string file, bool checkExistance, object[] args)
+		private static int Run(string file, bool required, object[] args)
 		{
-			if (!checkExistance && !File.Exists(Application.StartupPath+file))
+			if (!required && !File.Exists(Application.StartupPath+file))
 				return 0;
 
 			Assembly assInstaller = Assembly.LoadFrom(Application.StartupPath+file);
